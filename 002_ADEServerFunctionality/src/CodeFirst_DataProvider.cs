@@ -33,7 +33,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to get all packages for ship!");
+                Logger.LogExeption(ex, "Failed to get all packages for ship!");
                 return null;
             }
         }
@@ -59,7 +59,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to get size of package!");
+                Logger.LogExeption(ex, "Failed to get size of package!");
                 return -1;
             }
         }
@@ -94,7 +94,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to download package info!");
+                Logger.LogExeption(ex, "Failed to download package info!");
                 packageName = null;
                 return null;
             }
@@ -116,7 +116,7 @@ namespace ADE_Server_Functionality
             }
             catch(Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to download package part!");
+                Logger.LogExeption(ex, "Failed to download package part!");
                 return null;
             }
         }
@@ -147,7 +147,7 @@ namespace ADE_Server_Functionality
                 // Both out values are set on every return path, as C# requires for out parameters.
                 if (ship == null)
                 {
-                    BaseLib.Logger.LogMessage(string.Format("Can't upload package for ship with imo {0}", imoNumber));
+                    Logger.LogMessage(string.Format("Can't upload package for ship with imo {0}", imoNumber));
                     countOfUploadedBytes = 0;
                     isAdded = false;
                     return null;
@@ -196,7 +196,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to upload package!");
+                Logger.LogExeption(ex, "Failed to upload package!");
                 countOfUploadedBytes = 0;
                 isAdded = false;
                 return null;
@@ -218,7 +218,7 @@ namespace ADE_Server_Functionality
 
                 if (packageInfo == null)
                 {
-                    BaseLib.Logger.LogMessage("Failed to upload package: packageInfo doesn't exist!");
+                    Logger.LogMessage("Failed to upload package: packageInfo doesn't exist!");
                     return false;
                 }
 
@@ -227,7 +227,7 @@ namespace ADE_Server_Functionality
                 // contiguous.
                 if (packageInfo.CountOfUploadedParts != countOfUploadedBytes)
                 {
-                    BaseLib.Logger.LogMessage("Failed to upload package: some parts are lost (packageInfo.CountOfUploadedParts != countOfUploadedBytes)!");
+                    Logger.LogMessage("Failed to upload package: some parts are lost (packageInfo.CountOfUploadedParts != countOfUploadedBytes)!");
                     return false;
                 }
 
@@ -251,7 +251,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to upload package!");
+                Logger.LogExeption(ex, "Failed to upload package!");
                 return false;
             }
         }
@@ -269,7 +269,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to Get Count Of Data Parts!");
+                Logger.LogExeption(ex, "Failed to Get Count Of Data Parts!");
                 // Zero is returned both on error and for a package with no parts.
                 return 0;
             }
@@ -299,7 +299,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to check if package is uploaded fully!");
+                Logger.LogExeption(ex, "Failed to check if package is uploaded fully!");
                 return false;
             }
         }
@@ -317,7 +317,7 @@ namespace ADE_Server_Functionality
             }
             catch (Exception ex)
             {
-                BaseLib.Logger.LogExeption(ex, "Failed to update DB!");
+                Logger.LogExeption(ex, "Failed to update DB!");
             }
         }
     }

@@ -45,14 +45,6 @@ namespace ADE_Server_Functionality
             public bool IsCompany { get; set; }
         }
         [DataContract]
-        public class ClientMessage_DownloadedPackageData
-        {
-            [DataMember]
-            public int Number { get; set; }
-            [DataMember]
-            public int PackageInfoId { get; set; }
-        }
-        [DataContract]
         public class ClientMessage_AvailableForUploadPackages
         {
             [DataMember]
