@@ -1,0 +1,8 @@
+namespace ADE_DB.DataModel
+{
+    public enum PackageType
+    {
+        Company,
+        Officer
+    }
+}
