@@ -54,16 +54,14 @@ namespace ADE_Server_Functionality
 
         static ServiceCredentials Get()
         {
-            string fileName = _FileName;
-
-            if (!File.Exists(fileName))
+            if (!File.Exists(_FileName))
                 return CreateDefault();
             
 
             FileStream myFileStream = null;
             try
             {
-                myFileStream = File.OpenRead(fileName);
+                myFileStream = File.OpenRead(_FileName);
                 XmlSerializer mySerializer =
                     new XmlSerializer(typeof(ServiceCredentials));
 
@@ -73,14 +71,12 @@ namespace ADE_Server_Functionality
 
                 using (XmlReader reader = XmlReader.Create(myFileStream, readerSettings))
                 {
-                    ServiceCredentials result = (ServiceCredentials)mySerializer.Deserialize(reader);
-
-                    return result;
+                    return (ServiceCredentials)mySerializer.Deserialize(reader);
                 }
             }
             catch (Exception ex)
             {
-                Logger.LogExeption(ex, String.Format("Can't deserialized cServiceCredentials from file {0}!", fileName));
+                Logger.LogExeption(ex, String.Format("Can't deserialized cServiceCredentials from file {0}!", _FileName));
 
             }
             finally
@@ -95,21 +91,20 @@ namespace ADE_Server_Functionality
         public static bool Save(ServiceCredentials settings)
         {
             TextWriter textWriter = null;
-            String fileName = _FileName;
             try
             {
                 // Create an XmlSerializer for the type of the object to serialize.
                 XmlSerializer serializer = new XmlSerializer(typeof(ServiceCredentials));
 
                 // Create a TextWriter to write the serialized object, and serialize.
-                textWriter = new StreamWriter(fileName, false);
+                textWriter = new StreamWriter(_FileName, false);
                 serializer.Serialize(textWriter, settings);
 
                 return true;
             }
             catch (Exception ex)
             {
-                Logger.LogExeption(ex, String.Format("Can't save ServiceCredentials to file {0}!", fileName));
+                Logger.LogExeption(ex, String.Format("Can't save ServiceCredentials to file {0}!", _FileName));
                 return false;
             }
             finally

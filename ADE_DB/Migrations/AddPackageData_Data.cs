@@ -74,8 +74,7 @@ namespace ADE_DB.Migrations
                   EXEC( @Sql )
             ", suppressTransaction: true);
 
-            DropColumn("dbo.PackageDatas", ""
-              + "Data");
+            DropColumn("dbo.PackageDatas", "Data");
 
             Sql(@"alter table dbo.PackageDatas add [RowId] uniqueidentifier rowguidcol not null");
             Sql(@"alter table dbo.PackageDatas add constraint [UQ_PackageData_RowId] UNIQUE NONCLUSTERED ([RowId])");
