@@ -11,7 +11,7 @@ using Service = ADE_Server_Functionality.ADE_Server_Functionality;
 namespace ADE.Tests
 {
     /// <summary>
-    /// The data jobs through the class WCF dispatches to, on the tests' own SQLite file
+    /// The package operations through the class WCF dispatches to, on the tests' own SQLite file
     /// </summary>
     public class PackageTests
     {
