@@ -8,7 +8,7 @@ using DataModel = ADE_DB.DataModel;
 namespace ADE_Server_Functionality
 {
     /// <summary>
-    /// Provide down and upload handlers for ADE_Implementation
+    /// Provide down and upload handlers for ADE_Server_Functionality
     /// Uses code first approach
     /// </summary>
     public class CodeFirst_DataProvider : IDataProvider
